@@ -175,6 +175,14 @@ namespace BMS_Upgrade
                 _monitorAnalysis.Change(1, -1);
             }
         }
+
+        /// <summary>
+        /// Shows an intercepted frame in the log.
+        /// </summary>
+        public void EntityAnalysis(ReEntity_Port entity)
+        {
+            RecBytesToListBox(new List<byte>(entity.Datas));
+        }
         #endregion
         /// <summary>
         /// 主动获取数据实体解析方法

@@ -241,6 +241,23 @@ namespace BMS_Upgrade
             // Started here because replies to ManualSend are parsed only by this timer's callback.
             // Without it, C1/C2 reads always time out.
             MonitorAnalysisTimerStart();
+            // Mono's SerialPort never raises DataReceived, so there the open port is polled and
+            // Received is called whenever bytes wait, as the event would.
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                new Thread(() =>
+                {
+                    while (true)
+                    {
+                        try
+                        {
+                            if (serialPort1.IsOpen && serialPort1.BytesToRead > 0) Received(serialPort1, null);
+                        }
+                        catch { }
+                        Thread.Sleep(1);
+                    }
+                }) { IsBackground = true }.Start();
+            }
             #endregion
 
             cmbMaunalModel.SelectedIndex = 0;
@@ -289,7 +306,7 @@ namespace BMS_Upgrade
         /// </summary>
         private bool ImportFile(string path)
         {
-            int xieIndex = path.LastIndexOf("\\");
+            int xieIndex = path.LastIndexOfAny(new[] { '\\', '/' });
             int dotIndex = path.LastIndexOf('.');
             // BinFileName gets the upper-cased name without folder and extension. For example
             // "C:\x\gabc.bin" gives "GABC".
@@ -1274,7 +1291,7 @@ namespace BMS_Upgrade
                         uiMethod.SetListBoxAdd(lstbxMsg, step1);
 
                         // One read request to Adr_Modbus, sent at 9600 with the chosen parity.
-                        byte[] sendData_ask = uiMethod.GetData_7e(null, Adr_Modbus, 0xC1);
+                        byte[] sendData_ask = GetData(null, Adr_Modbus, 0xC1);
 
                         serialPort1.BaudRate = 9600;
                         Thread.Sleep(100);
@@ -1366,7 +1383,7 @@ namespace BMS_Upgrade
                     sendData_P_list.AddRange(BinFileNameStart10);
                     // The checksum covers the body only, since it is computed before 0x7E is
                     // inserted.
-                    byte[] chkSum = uiMethod.ChkSum(sendData_P_list.ToArray(), 0, sendData_P_list.Count);
+                    byte[] chkSum = ChkSum(sendData_P_list.ToArray(), 0, sendData_P_list.Count);
                     sendData_0x98.AddRange(sendData_P_list);
                     sendData_0x98.Insert(0, 0x7E);
                     sendData_0x98.AddRange(chkSum);

@@ -1,0 +1,100 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace BMS_Upgrade.Tests
+{
+    /// <summary>
+    /// Runs Program.Main on a UI thread of its own and works the forms through Invoke, as a user
+    /// would through the screen. Forms are hidden, never closed: closing one ends the process.
+    /// </summary>
+    static class Ui
+    {
+        public static readonly FrmMain Started;
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+        static Ui()
+        {
+            MethodInfo main = typeof(FrmMain).Assembly.GetType("BMS_Upgrade.Program").GetMethod("Main", Any);
+            Thread thread = new Thread(() => main.Invoke(null, null)) { IsBackground = true };
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(Until(() => Application.OpenForms.Count > 0 && Application.OpenForms[0].IsHandleCreated, 30));
+            Started = (FrmMain)Application.OpenForms[0];
+            Assert.True(Until(() => Do(() => Started.Visible), 30));
+        }
+
+        public static T Do<T>(Func<T> func) => (T)Started.Invoke(func);
+
+        public static void Do(Action action) => Started.Invoke(action);
+
+        /// <summary>Starts a user action whose handler may wait on a modal box.</summary>
+        public static void Later(Action action) => Started.BeginInvoke(action);
+
+        public static FrmMain NewForm(string culture = "en-US")
+        {
+            return Do(() =>
+            {
+                Thread.CurrentThread.CurrentUICulture = new CultureInfo(culture);
+                FrmMain form = new FrmMain();
+                form.Show();
+                return form;
+            });
+        }
+
+        public static T Get<T>(object owner, string name) => (T)owner.GetType().GetField(name, Any).GetValue(owner);
+
+        public static void Set(object owner, string name, object value) => owner.GetType().GetField(name, Any).SetValue(owner, value);
+
+        public static object Call(object owner, string name, params object[] args) => owner.GetType().GetMethod(name, Any).Invoke(owner, args);
+
+        /// <summary>Runs a click handler of the form later, as a click on its button does.</summary>
+        public static void Click(FrmMain form, string handler) => Later(() => Call(form, handler, form, EventArgs.Empty));
+
+        public static bool Until(Func<bool> condition, double seconds)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (DateTime.Now < end)
+            {
+                if (condition()) return true;
+                Thread.Sleep(20);
+            }
+            return condition();
+        }
+
+        static Form OpenForm(Func<Form, bool> match, double seconds)
+        {
+            Form found = null;
+            Until(() => (found = Do(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && match(f)))) != null, seconds);
+            Assert.True(found != null, "no such window opened");
+            return found;
+        }
+
+        /// <summary>Waits for a message box, answers it and returns its text.</summary>
+        public static string Box(DialogResult answer = DialogResult.OK, double seconds = 30)
+        {
+            Form box = OpenForm(f => f.GetType().Name == "MessageBoxForm", seconds);
+            string text = (string)box.GetType().GetField("msgbox_text", Any).GetValue(box);
+            box.Invoke(new Action(() => box.DialogResult = answer));
+            Until(() => !Do(() => Application.OpenForms.Cast<Form>().Contains(box)), 5);
+            return text;
+        }
+
+        /// <summary>Answers an open or save dialog: types the path into its file name box and presses its button.</summary>
+        public static void AnswerFile(string path)
+        {
+            Form dialog = OpenForm(f => f.Controls.OfType<Button>().Any(b => b.Text == "Save" || b.Text == "Open"), 30);
+            dialog.Invoke(new Action(() =>
+            {
+                dialog.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                dialog.Controls.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+            }));
+        }
+    }
+}
