@@ -13,9 +13,12 @@ namespace BMS_Upgrade
 
         private void Run(Control control, MethodInvoker action)
         {
-            if (control.InvokeRequired)
+            // Marshals through the form: a control whose handle is not yet created (the record
+            // grid before its tab is shown) does not know its thread under Mono.
+            Control owner = control.TopLevelControl ?? control;
+            if (owner.InvokeRequired)
             {
-                control.Invoke(action);
+                owner.Invoke(action);
             }
             else
             {

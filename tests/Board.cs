@@ -34,6 +34,9 @@ namespace BMS_Upgrade.Tests
 
         public bool Saw(string text, double seconds = 10) => Ui.Until(() => Lines.Any(l => l.Contains(text)), seconds);
 
+        /// <summary>Stops the board answering; the port stays open.</summary>
+        public void Pause() => Process.Start("kill", "-STOP " + process.Id).WaitForExit();
+
         public void Dispose()
         {
             process.Kill();

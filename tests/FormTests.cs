@@ -12,19 +12,6 @@ namespace BMS_Upgrade.Tests
     {
         static T C<T>(FrmMain form, string name) => Ui.Get<T>(form, name);
 
-        static string TempDir()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
-        static void Drop(FrmMain form, string path)
-        {
-            DataObject data = new DataObject(DataFormats.FileDrop, new[] { path });
-            Ui.Later(() => Ui.Call(form, "TxtPath_DragDrop", form, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Link, DragDropEffects.Link)));
-        }
-
         [Fact]
         public void Start_ProgramOpensTheMainWindow()
         {
@@ -109,7 +96,7 @@ namespace BMS_Upgrade.Tests
         {
             FrmMain form = Ui.NewForm();
             Ui.Do(() => C<ComboBox>(form, "cmbMaunalModel").SelectedIndex = 1);
-            string dir = TempDir();
+            string dir = Ui.TempDir();
             File.WriteAllBytes(Path.Combine(dir, "GABCDEFGHI.bin"), new byte[] { 1 });
             File.WriteAllBytes(Path.Combine(dir, "XABCDEFGHIJ.bin"), new byte[] { 1 });
             File.WriteAllBytes(Path.Combine(dir, "GABCDEFGHIJ.bin"), new byte[0]);
@@ -117,13 +104,13 @@ namespace BMS_Upgrade.Tests
             string good = Path.Combine(dir, "pabcdefghij.bin");
             File.WriteAllBytes(good, new byte[] { 1, 2, 3 });
 
-            Drop(form, Path.Combine(dir, "GABCDEFGHI.bin"));
+            Ui.Drop(form, Path.Combine(dir, "GABCDEFGHI.bin"));
             Assert.Equal("BIN filename length should not be less than 10", Ui.Box());
-            Drop(form, Path.Combine(dir, "XABCDEFGHIJ.bin"));
+            Ui.Drop(form, Path.Combine(dir, "XABCDEFGHIJ.bin"));
             Assert.Equal("BIN file error", Ui.Box());
-            Drop(form, Path.Combine(dir, "GABCDEFGHIJ.bin"));
+            Ui.Drop(form, Path.Combine(dir, "GABCDEFGHIJ.bin"));
             Assert.Equal("BIN file content is empty", Ui.Box());
-            Drop(form, Path.Combine(dir, "PABCDEFGHIJ.txt"));
+            Ui.Drop(form, Path.Combine(dir, "PABCDEFGHIJ.txt"));
             Assert.Equal("Import failed, not bin file", Ui.Box());
             Assert.Equal("", Ui.Do(() => C<TextBox>(form, "txtPath").Text));
 
@@ -146,7 +133,7 @@ namespace BMS_Upgrade.Tests
             Assert.Equal("Faild: no data found.", Ui.Box());
 
             Ui.Do(() => { log.Items.Add("first line"); log.Items.Add("second line"); });
-            string path = Path.Combine(TempDir(), "log.txt");
+            string path = Path.Combine(Ui.TempDir(), "log.txt");
             Ui.Click(form, "BtnExport_Click");
             Ui.AnswerFile(path);
             Assert.Equal("Export success.", Ui.Box());
@@ -162,7 +149,7 @@ namespace BMS_Upgrade.Tests
             FrmMain form = Ui.NewForm();
             DataGridView grid = C<DataGridView>(form, "dgvRecord");
             Ui.Do(() => form.uiMethod.AddDataInForm(grid, new[] { "0", "Manual", "2026-12-14 10:00:00", "PACK1", "BMS1", "", "NEWVER", "Success" }));
-            string path = Path.Combine(TempDir(), "records.xls");
+            string path = Path.Combine(Ui.TempDir(), "records.xls");
             Ui.Click(form, "BtnExportRecord_Click");
             Ui.AnswerFile(path);
             Assert.Equal("Save to Excel Success!", Ui.Box());

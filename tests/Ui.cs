@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -16,18 +17,30 @@ namespace BMS_Upgrade.Tests
     /// </summary>
     static class Ui
     {
-        public static readonly FrmMain Started;
+        static FrmMain started;
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
-        static Ui()
+        /// <summary>The form that Program.Main opened, on the UI thread it started.</summary>
+        public static FrmMain Started
         {
-            MethodInfo main = typeof(FrmMain).Assembly.GetType("BMS_Upgrade.Program").GetMethod("Main", Any);
-            Thread thread = new Thread(() => main.Invoke(null, null)) { IsBackground = true };
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            Assert.True(Until(() => Application.OpenForms.Count > 0 && Application.OpenForms[0].IsHandleCreated, 30));
-            Started = (FrmMain)Application.OpenForms[0];
-            Assert.True(Until(() => Do(() => Started.Visible), 30));
+            get
+            {
+                lock (Any.GetType())
+                {
+                    if (started == null)
+                    {
+                        MethodInfo main = typeof(FrmMain).Assembly.GetType("BMS_Upgrade.Program").GetMethod("Main", Any);
+                        Thread thread = new Thread(() => main.Invoke(null, null)) { IsBackground = true };
+                        thread.SetApartmentState(ApartmentState.STA);
+                        thread.Start();
+                        // InvokeRequired turns true once the handle's thread is recorded; before
+                        // that, Invoke would run a call on the calling thread.
+                        Assert.True(Until(() => Application.OpenForms.Count > 0 && Application.OpenForms[0].InvokeRequired, 30));
+                        started = (FrmMain)Application.OpenForms[0];
+                    }
+                    return started;
+                }
+            }
         }
 
         public static T Do<T>(Func<T> func) => (T)Started.Invoke(func);
@@ -57,6 +70,20 @@ namespace BMS_Upgrade.Tests
         /// <summary>Runs a click handler of the form later, as a click on its button does.</summary>
         public static void Click(FrmMain form, string handler) => Later(() => Call(form, handler, form, EventArgs.Empty));
 
+        /// <summary>Drops a file on the BIN path box.</summary>
+        public static void Drop(FrmMain form, string path)
+        {
+            DataObject data = new DataObject(DataFormats.FileDrop, new[] { path });
+            Later(() => Call(form, "TxtPath_DragDrop", form, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Link, DragDropEffects.Link)));
+        }
+
+        public static string TempDir()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
         public static bool Until(Func<bool> condition, double seconds)
         {
             DateTime end = DateTime.Now.AddSeconds(seconds);
@@ -71,17 +98,17 @@ namespace BMS_Upgrade.Tests
         static Form OpenForm(Func<Form, bool> match, double seconds)
         {
             Form found = null;
-            Until(() => (found = Do(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && match(f)))) != null, seconds);
+            Until(() => (found = Do(() => Application.OpenForms.Cast<Form>().FirstOrDefault(match))) != null, seconds);
             Assert.True(found != null, "no such window opened");
             return found;
         }
 
-        /// <summary>Waits for a message box, answers it and returns its text.</summary>
+        /// <summary>Waits for a message box, presses the button of the answer and returns its text.</summary>
         public static string Box(DialogResult answer = DialogResult.OK, double seconds = 30)
         {
             Form box = OpenForm(f => f.GetType().Name == "MessageBoxForm", seconds);
             string text = (string)box.GetType().GetField("msgbox_text", Any).GetValue(box);
-            box.Invoke(new Action(() => box.DialogResult = answer));
+            box.Invoke(new Action(() => box.Controls.OfType<Button>().First(b => b.Text == answer.ToString()).PerformClick()));
             Until(() => !Do(() => Application.OpenForms.Cast<Form>().Contains(box)), 5);
             return text;
         }
@@ -89,7 +116,7 @@ namespace BMS_Upgrade.Tests
         /// <summary>Answers an open or save dialog: types the path into its file name box and presses its button.</summary>
         public static void AnswerFile(string path)
         {
-            Form dialog = OpenForm(f => f.Controls.OfType<Button>().Any(b => b.Text == "Save" || b.Text == "Open"), 30);
+            Form dialog = OpenForm(f => f.Visible && f.Controls.OfType<Button>().Any(b => b.Text == "Save" || b.Text == "Open"), 30);
             dialog.Invoke(new Action(() =>
             {
                 dialog.Controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
