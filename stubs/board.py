@@ -73,10 +73,13 @@ class Board:
         if b[0] == 0x7E:
             end = b.find(b"\r")
             return 0 if end < 0 else self.ascii_frame(bytes(b[:end + 1]))
-        if b[0] == 0xAA and self.bootloader:
+        if b[0] == 0xAA and len(b) > 1 and b[1] == 0x55:
             if len(b) < 4 or len(b) < b[3] + 5:
                 return 0
-            return self.boot_frame(bytes(b[:b[3] + 5]))
+            if self.bootloader:
+                return self.boot_frame(bytes(b[:b[3] + 5]))
+            log("boot CMD %02X ignored: not in the bootloader" % b[2])
+            return b[3] + 5
         if b[0] in (self.args.address, 0, 0xFF) and (len(b) < 2 or b[1] == 0x10):
             if len(b) < 7 or len(b) < b[6] + 9:
                 return 0
