@@ -11,6 +11,7 @@ import argparse
 import os
 import signal
 import sys
+import termios
 import tty
 
 
@@ -46,9 +47,10 @@ def length_field(n):
 
 
 class Board:
-    def __init__(self, args, write):
+    def __init__(self, args, write, speed):
         self.args = args
         self.write = write
+        self.speed = speed
         self.version = args.version.ljust(20)[:20].encode("ascii")
         self.bootloader = False
         self.expected = 0
@@ -153,6 +155,9 @@ class Board:
         if sum(frame[:-1]) & 0xFF != frame[-1]:
             log(what + " -> bad checksum ignored")
             return len(frame)
+        if self.args.boot_baud and self.speed() != self.args.boot_baud:
+            log("%s at %d baud -> not understood, the bootloader runs at %d" % (what, self.speed(), self.args.boot_baud))
+            return len(frame)
         rtn = 0
         if cmd == 0x62:
             self.expected = int.from_bytes(data[:4], "big")
@@ -186,6 +191,7 @@ def main():
     p.add_argument("--bms-sn", default="BMS0000000000000001")
     p.add_argument("--pack-sn", default="PACK000000000000001")
     p.add_argument("--name", default="0000000000", help="the ten name characters it accepts")
+    p.add_argument("--boot-baud", type=int, default=0, help="the only rate its bootloader understands (0: any)")
     p.add_argument("--image", default="image.bin", help="file the received image is written to")
     args = p.parse_args()
 
@@ -202,7 +208,8 @@ def main():
 
     signal.signal(signal.SIGTERM, stop)
     signal.signal(signal.SIGINT, stop)
-    board = Board(args, lambda data: os.write(master, data))
+    rates = {getattr(termios, n): int(n[1:]) for n in dir(termios) if n[0] == "B" and n[1:].isdigit()}
+    board = Board(args, lambda data: os.write(master, data), lambda: rates.get(termios.tcgetattr(slave)[5], 0))
     log("board at %s (%s), address %d" % (args.link, os.ttyname(slave), args.address))
     while True:
         board.feed(os.read(master, 4096))

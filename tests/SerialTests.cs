@@ -45,6 +45,17 @@ namespace BMS_Upgrade.Tests
             return data;
         }
 
+        /// <summary>Drops a new BIN file of that name on a Manual form and presses Upgrade.</summary>
+        static byte[] UpgradeManual(FrmMain form, string fileName)
+        {
+            string path = Path.Combine(Ui.TempDir(), fileName);
+            byte[] data = WriteBin(path);
+            Ui.Drop(form, path);
+            Assert.True(Ui.Until(() => Text(form, "txtPath") == path, 5));
+            Ui.Click(form, "BtnUpdate_Click");
+            return data;
+        }
+
         static string[] Row(FrmMain form, int index = 0)
         {
             DataGridView grid = C<DataGridView>(form, "dgvRecord");
@@ -66,11 +77,7 @@ namespace BMS_Upgrade.Tests
             using (Board board = NewBoard("--name ABCDEFGHIJ --bms-sn BMS42 --pack-sn PACK42"))
             {
                 FrmMain form = Ready(board, true);
-                string path = Path.Combine(Ui.TempDir(), type + "abcdefghij.bin");
-                byte[] data = WriteBin(path);
-                Ui.Drop(form, path);
-                Assert.True(Ui.Until(() => Text(form, "txtPath") == path, 5));
-                Ui.Click(form, "BtnUpdate_Click");
+                byte[] data = UpgradeManual(form, type + "abcdefghij.bin");
                 if (type != "G" && type != "L") Assert.Equal(Ask, Ui.Box());
                 Assert.Equal("Successful upgrade", Ui.Box());
 
@@ -84,15 +91,35 @@ namespace BMS_Upgrade.Tests
         }
 
         [Fact]
+        public void Upgrade_Manual_RotatesTheRateAndKeepsTheOneThatAnswered()
+        {
+            using (Board board = NewBoard("--name ABCDEFGHIJ --boot-baud 19200"))
+            {
+                FrmMain form = Ready(board, true);
+                UpgradeManual(form, "MABCDEFGHIJ.bin");
+                Assert.Equal(Ask, Ui.Box());
+                Assert.Equal("Successful upgrade", Ui.Box());
+                string[] log = Ui.Do(() => C<ListBox>(form, "lstbxMsg").Items.Cast<string>().ToArray());
+                Assert.Equal(new[] { "Change to baudRate 9600", "Change to baudRate 57600", "Change to baudRate 19200" }, log.Where(l => l.StartsWith("Change to baudRate")));
+                Assert.Equal(2, board.Lines.Count(l => l.Contains("not understood")));
+                Assert.Equal("Success", Row(form)[7]);
+
+                // The next upgrade in the session starts at the rate that answered and is not asked again.
+                byte[] data = UpgradeManual(form, "MABCDEFGHIJ.bin");
+                Assert.Equal("Successful upgrade", Ui.Box());
+                Assert.Equal(2, board.Lines.Count(l => l.Contains("not understood")));
+                Assert.Equal(data, File.ReadAllBytes(board.Image));
+                Assert.Equal("2", Text(form, "lblSuccessNum"));
+            }
+        }
+
+        [Fact]
         public void Upgrade_Manual_SilentBoardFails()
         {
             using (Board board = NewBoard("--address 5"))
             {
                 FrmMain form = Ready(board, true);
-                string path = Path.Combine(Ui.TempDir(), "GABCDEFGHIJ.bin");
-                WriteBin(path);
-                Ui.Drop(form, path);
-                Ui.Click(form, "BtnUpdate_Click");
+                UpgradeManual(form, "GABCDEFGHIJ.bin");
                 Assert.Equal("Failure: BMS does not respond correctly .", Ui.Box());
                 Assert.Equal("Upgrade failure", Ui.Box());
                 Assert.Equal("Fail", Row(form)[7]);
@@ -109,10 +136,7 @@ namespace BMS_Upgrade.Tests
             using (Board board = NewBoard("--name OTHERNAME0"))
             {
                 FrmMain form = Ready(board, true);
-                string path = Path.Combine(Ui.TempDir(), type + "ABCDEFGHIJ.bin");
-                WriteBin(path);
-                Ui.Drop(form, path);
-                Ui.Click(form, "BtnUpdate_Click");
+                UpgradeManual(form, type + "ABCDEFGHIJ.bin");
                 Assert.Equal("BIN file error", Ui.Box());
                 Assert.Equal("Upgrade failure", Ui.Box());
                 Assert.Equal("Fail", Row(form)[7]);
@@ -126,10 +150,7 @@ namespace BMS_Upgrade.Tests
             using (Board board = NewBoard("--name ABCDEFGHIJ"))
             {
                 FrmMain form = Ready(board, true);
-                string path = Path.Combine(Ui.TempDir(), "RABCDEFGHIJ.bin");
-                WriteBin(path);
-                Ui.Drop(form, path);
-                Ui.Click(form, "BtnUpdate_Click");
+                UpgradeManual(form, "RABCDEFGHIJ.bin");
                 Assert.Equal(Ask, Ui.Box(DialogResult.Cancel));
                 Assert.Equal("Cancel and quit upgrade", Ui.Box());
                 Assert.True(Ui.Until(() => Text(form, "lblPercent") == "Exit", 10));

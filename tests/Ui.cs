@@ -95,10 +95,23 @@ namespace BMS_Upgrade.Tests
             return condition();
         }
 
+        /// <summary>The open windows; empty while another thread (a worker's message box) changes the list.</summary>
+        static Form[] Forms()
+        {
+            try
+            {
+                return Do(() => Application.OpenForms.Cast<Form>().ToArray());
+            }
+            catch (Exception e) when (e is InvalidOperationException || e.InnerException is InvalidOperationException)
+            {
+                return new Form[0];
+            }
+        }
+
         static Form OpenForm(Func<Form, bool> match, double seconds)
         {
             Form found = null;
-            Until(() => (found = Do(() => Application.OpenForms.Cast<Form>().FirstOrDefault(match))) != null, seconds);
+            Until(() => (found = Forms().FirstOrDefault(match)) != null, seconds);
             Assert.True(found != null, "no such window opened");
             return found;
         }
@@ -109,7 +122,7 @@ namespace BMS_Upgrade.Tests
             Form box = OpenForm(f => f.GetType().Name == "MessageBoxForm", seconds);
             string text = (string)box.GetType().GetField("msgbox_text", Any).GetValue(box);
             box.Invoke(new Action(() => box.Controls.OfType<Button>().First(b => b.Text == answer.ToString()).PerformClick()));
-            Until(() => !Do(() => Application.OpenForms.Cast<Form>().Contains(box)), 5);
+            Until(() => Forms().Length > 0 && !Forms().Contains(box), 5);
             return text;
         }
 
