@@ -13,11 +13,12 @@ namespace BMS_Upgrade.Tests
 {
     /// <summary>
     /// Runs Program.Main on a UI thread of its own and works the forms through Invoke, as a user
-    /// would through the screen. Forms are hidden, never closed: closing one ends the process.
+    /// would through the screen. Forms stay open, never closed: closing one ends the process.
     /// </summary>
     static class Ui
     {
         static FrmMain started;
+        static readonly object startLock = new object();
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
         /// <summary>The form that Program.Main opened, on the UI thread it started.</summary>
@@ -25,7 +26,7 @@ namespace BMS_Upgrade.Tests
         {
             get
             {
-                lock (Any.GetType())
+                lock (startLock)
                 {
                     if (started == null)
                     {
@@ -122,7 +123,7 @@ namespace BMS_Upgrade.Tests
             Form box = OpenForm(f => f.GetType().Name == "MessageBoxForm", seconds);
             string text = (string)box.GetType().GetField("msgbox_text", Any).GetValue(box);
             box.Invoke(new Action(() => box.Controls.OfType<Button>().First(b => b.Text == answer.ToString()).PerformClick()));
-            Until(() => Forms().Length > 0 && !Forms().Contains(box), 5);
+            Until(() => { Form[] open = Forms(); return open.Length > 0 && !open.Contains(box); }, 5);
             return text;
         }
 
