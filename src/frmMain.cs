@@ -825,6 +825,7 @@ namespace BMS_Upgrade
                     int rows = sheet.LastRowNum;      //最后一行的标号  
                     NPOI.SS.UserModel.IRow first_row = sheet.GetRow(0);
                     int cols = first_row.LastCellNum;  //有效列数  
+                    LstExcel.Clear();
                     for (int i = 1; i <= rows; i++)    //从1行开始读对象  
                     {
                         NPOI.SS.UserModel.IRow row = sheet.GetRow(i); //取某一行  

@@ -160,7 +160,7 @@ namespace BMS_Upgrade.Tests
             }
         }
 
-        static void WriteSheet(string name, params string[] versions)
+        static void WriteSheet(string name, string upgradePath, params string[] versions)
         {
             Directory.CreateDirectory(SheetDir);
             HSSFWorkbook book = new HSSFWorkbook();
@@ -169,7 +169,7 @@ namespace BMS_Upgrade.Tests
             for (int i = 0; i <= versions.Length; i++)
             {
                 IRow row = sheet.CreateRow(i);
-                string[] cells = i == 0 ? header : new[] { i + "", versions[i - 1], "H1", "PNEWVERSION.bin", "" };
+                string[] cells = i == 0 ? header : new[] { i + "", versions[i - 1], "H1", upgradePath, "" };
                 for (int j = 0; j < cells.Length; j++) row.CreateCell(j).SetCellValue(cells[j]);
             }
             using (FileStream file = File.Create(Path.Combine(SheetDir, name))) book.Write(file);
@@ -183,14 +183,17 @@ namespace BMS_Upgrade.Tests
             {
                 try
                 {
-                    WriteSheet("list.xls", "OTHER", "OLDVERSION1");
+                    // The sheet is read again on each upgrade, so a change between two is used.
+                    WriteSheet("list.xls", "GNEWVERSION.bin", "OTHER", "OLDVERSION1");
                     Directory.CreateDirectory(BinDir);
                     byte[] data = WriteBin(Path.Combine(BinDir, "PNEWVERSION.bin"));
                     FrmMain form = Ready(board, false);
                     Ui.Click(form, "BtnUpdate_Click");
-                    Assert.StartsWith("Upgrade File: ", Ui.Box(DialogResult.Yes));
-                    string b = Ui.Box(); System.IO.File.WriteAllLines("/tmp/dbg.txt", board.Lines.Concat(new[]{b}).Concat(Ui.Do(() => C<ListBox>(form, "lstbxMsg").Items.Cast<object>().Select(o => o + "")).ToArray()));
-                    Assert.Equal(Ask, b);
+                    Assert.EndsWith("GNEWVERSION.bin Start Upgrade?", Ui.Box(DialogResult.No));
+                    WriteSheet("list.xls", "PNEWVERSION.bin", "OTHER", "OLDVERSION1");
+                    Ui.Click(form, "BtnUpdate_Click");
+                    Assert.EndsWith("PNEWVERSION.bin Start Upgrade?", Ui.Box(DialogResult.Yes));
+                    Assert.Equal(Ask, Ui.Box());
                     Assert.Equal("Successful upgrade", Ui.Box());
                     string[] row = Row(form);
                     Assert.Equal(new[] { "Auto", "OLDVERSION1".PadRight(20), "NEWVERSION".PadRight(20), "Success" }, new[] { row[1], row[5], row[6], row[7] });
@@ -213,8 +216,8 @@ namespace BMS_Upgrade.Tests
                 FrmMain form = Ready(board, false);
                 Ui.Click(form, "BtnUpdate_Click");
                 Assert.Equal("Failed to load the Configuration File", Ui.Box());
-                WriteSheet("one.xls", "OTHER");
-                WriteSheet("two.xls", "OLDVERSION1");
+                WriteSheet("one.xls", "PNEWVERSION.bin", "OTHER");
+                WriteSheet("two.xls", "PNEWVERSION.bin", "OLDVERSION1");
                 Ui.Click(form, "BtnUpdate_Click");
                 Assert.Equal("There are more than two configuration files. Please delete redundant files before upgrade", Ui.Box());
                 File.Delete(Path.Combine(SheetDir, "two.xls"));
