@@ -139,9 +139,10 @@ namespace BMS_Upgrade
                         }
 
                     }
+                    // Each entity is parsed on its own, so one that throws does not lose the rest.
                     foreach (var entity in entitys)
                     {
-                        EntityAnalysis(entity);
+                        try { EntityAnalysis(entity); } catch (Exception) { }
                     }
                 }
                 #endregion
@@ -162,7 +163,7 @@ namespace BMS_Upgrade
                     }
                     foreach (var manualEntity in manualEntitys)
                     {
-                        EntityManualAnalysis(manualEntity);
+                        try { EntityManualAnalysis(manualEntity); } catch (Exception) { }
                     }
                 }
                 #endregion
@@ -194,11 +195,15 @@ namespace BMS_Upgrade
             byte LENCHKSUM = 0xFF;
 
             // INFO lies between the 13-byte header and the 5 trailing bytes (checksum and EOI). It
-            // is decoded two hex characters per byte, and a pair that fails to parse stays 0.
+            // is decoded two hex characters per byte. A frame whose checksum or length field does
+            // not match what arrived, or whose INFO holds a pair that is not hex, is dropped: the
+            // request stays Reqesting and ManualSend sends it again.
             string infostr = System.Text.Encoding.ASCII.GetString(entity.Datas, 13, entity.Datas.Length - 13 - 5);
             reDatas = new byte[infostr.Length / 2];
 
             #region 判读校验
+            if (ushort.Parse(System.Text.Encoding.ASCII.GetString(entity.Datas, entity.Datas.Length - 5, 4), System.Globalization.NumberStyles.HexNumber) != Convert.ToUInt16(System.Text.Encoding.ASCII.GetString(ChkSum(entity.Datas, 1, entity.Datas.Length - 6)), 16)
+                || (ushort.Parse(System.Text.Encoding.ASCII.GetString(entity.Datas, 9, 4), System.Globalization.NumberStyles.HexNumber) & 0x0FFF) != infostr.Length) return;
             for (int i = 0; i < infostr.Length / 2; i++)
             {
                 try
@@ -207,7 +212,7 @@ namespace BMS_Upgrade
                 }
                 catch
                 {
-  
+                    return;
                 }
             }
           

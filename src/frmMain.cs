@@ -690,8 +690,9 @@ namespace BMS_Upgrade
         {
             List<byte> recDataList = new List<byte>();
             recDataList.AddRange(SurplusByte);
-            // The buffer is emptied before the length is used. If fewer than N + 5 bytes have
-            // arrived, GetRange throws, Received catches it, and those bytes are dropped.
+            // Until all N + 5 bytes have arrived they stay in the buffer, and the next read
+            // appends to them.
+            if (recDataList.Count < recDataList[3] + 5) return;
             SurplusByte = new byte[0];
 
             byte recLeng = recDataList[3];  // 有效数据区长度
@@ -1082,9 +1083,9 @@ namespace BMS_Upgrade
                 });
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                uiMethod.MessageBox(this, ex.Message, null);
             }
         }
 
@@ -2117,6 +2118,8 @@ namespace BMS_Upgrade
         {
             if (!IsFinding)
             {
+                // A port that was already open is the user's, and is left open on a failure.
+                bool wasOpen = serialPort1.IsOpen;
                 try
                 {
                     IsFinding = true;
@@ -2135,7 +2138,7 @@ namespace BMS_Upgrade
                     IsFinding = false;
                     try
                     {
-                        if (serialPort1.IsOpen)
+                        if (serialPort1.IsOpen && !wasOpen)
                             serialPort1.Close();
                     }
                     catch { }

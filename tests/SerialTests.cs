@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.IO.Ports;
 using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
@@ -225,6 +226,28 @@ namespace BMS_Upgrade.Tests
                 Assert.Equal("The software version 【" + "OLDVERSION1".PadRight(20) + "】 cannot be found in the configuration file", Ui.Box());
                 Assert.DoesNotContain(board.Lines, l => l.Contains("jump"));
             }
+        }
+
+        [Fact]
+        public void Upgrade_Auto_CorruptVersionReplyIsNotTaken()
+        {
+            FrmMain form = Ui.NewForm();
+            Func<string, byte[]> frame = body => Encoding.ASCII.GetBytes("~" + body + Encoding.ASCII.GetString(form.ChkSum(Encoding.ASCII.GetBytes(body), 0, body.Length)) + "\r");
+            Func<byte[], string> read = datas =>
+            {
+                form.manualRequest = RequestResult.Reqesting;
+                form.analog = new AnalogInfo();
+                form.EntityManualAnalysis(new ReEntity_Port { Cmd = 0xC1, Datas = datas });
+                return form.manualRequest == RequestResult.Success ? form.analog.Version : null;
+            };
+            string info = string.Concat("OLDVERSION1".PadRight(20).Select(c => ((int)c).ToString("X2")));
+            byte[] changed = frame("250146006028" + info);
+            changed[13] = (byte)'5';
+
+            Assert.Equal("OLDVERSION1".PadRight(20), read(frame("250146006028" + info)));
+            Assert.Null(read(changed));
+            Assert.Null(read(frame("250146006028" + info + "20")));
+            Assert.Null(read(frame("250146006028G" + info.Substring(1))));
         }
 
         [Fact]
