@@ -690,13 +690,13 @@ namespace BMS_Upgrade
         {
             List<byte> recDataList = new List<byte>();
             recDataList.AddRange(SurplusByte);
-            // Until all N + 5 bytes have arrived they stay in the buffer, and the next read
-            // appends to them.
-            if (recDataList.Count < recDataList[3] + 5) return;
-            SurplusByte = new byte[0];
-
             byte recLeng = recDataList[3];  // 有效数据区长度
             int lengJz = recLeng + 5;   // 校验区前面的长度
+            // Until all N + 5 bytes have arrived they stay in the buffer, and the next read
+            // appends to them.
+            if (recDataList.Count < lengJz) return;
+            SurplusByte = new byte[0];
+
             List<byte> allRecValidData = recDataList.GetRange(0, lengJz);//获取校验位前的有效帧
             byte recChk = allRecValidData[lengJz - 1];//实际校验value
 
