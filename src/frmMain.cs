@@ -1440,9 +1440,8 @@ namespace BMS_Upgrade
             }
 
             #endregion 2. 生成跳转命令
-            int Send0x9798_020103 = 0;     //请求升级时的波特率
+            int requestBaudrate = Upgrade_default_Baudrate;     //请求升级时的波特率
             #region 3. 升级主循环
-            Send0x9798_020103 = Upgrade_default_Baudrate;
 
             // requstTimeOutCount counts full baud-rate rounds for the non-G types.
             // jumpTimeOutCount counts rate changes for G.
@@ -1541,7 +1540,7 @@ namespace BMS_Upgrade
                         }
                         else
                         {
-                            serialPort1.BaudRate = Send0x9798_020103;
+                            serialPort1.BaudRate = requestBaudrate;
                         }
 
                         uiMethod.SetListBoxAdd(lstbxMsg, IsEnglish ? "Change to baudRate " + serialPort1.BaudRate.ToString() : $"波特率切换为{ serialPort1.BaudRate}");
@@ -1563,7 +1562,7 @@ namespace BMS_Upgrade
                             break;
                         }
 
-                        uiMethod.SetListBoxAdd(lstbxMsg, IsEnglish ? "Time out . BaudRate " + Send0x9798_020103 + " failed" : $"响应超时，波特率{Send0x9798_020103}尝试失败");
+                        uiMethod.SetListBoxAdd(lstbxMsg, IsEnglish ? "Time out . BaudRate " + requestBaudrate + " failed" : $"响应超时，波特率{requestBaudrate}尝试失败");
                         uiMethod.SetListBoxAdd(lstbxMsg, "");
                         // The other types try three rates per round, rotating 9600 → 57600 → 19200
                         // → 9600. For example, a round starting at 9600 tries 9600, 57600, then
@@ -1571,16 +1570,16 @@ namespace BMS_Upgrade
                         smallNo++;
                         if (smallNo < 4)
                         {
-                            switch (Send0x9798_020103)
+                            switch (requestBaudrate)
                             {
                                 case 9600:
-                                    Send0x9798_020103 = 57600;
+                                    requestBaudrate = 57600;
                                     break;
                                 case 19200:
-                                    Send0x9798_020103 = 9600;
+                                    requestBaudrate = 9600;
                                     break;
                                 case 57600:
-                                    Send0x9798_020103 = 19200;
+                                    requestBaudrate = 19200;
                                     break;
                             }
                         }
@@ -1606,21 +1605,21 @@ namespace BMS_Upgrade
                             Thread.Sleep(100);
                             continue;
                         }
-                        uiMethod.SetListBoxAdd(lstbxMsg, IsEnglish ? "Time out . BaudRate " + Send0x9798_020103 + " failed" : $"响应超时。波特率{Send0x9798_020103}尝试失败");
+                        uiMethod.SetListBoxAdd(lstbxMsg, IsEnglish ? "Time out . BaudRate " + requestBaudrate + " failed" : $"响应超时。波特率{requestBaudrate}尝试失败");
                         uiMethod.SetListBoxAdd(lstbxMsg, "");
                         jumpTimeOutCount++;
                         if (jumpTimeOutCount < 4)
                         {
-                            switch (Send0x9798_020103)
+                            switch (requestBaudrate)
                             {
                                 case 9600:
-                                    Send0x9798_020103 = 57600;
+                                    requestBaudrate = 57600;
                                     break;
                                 case 19200:
-                                    Send0x9798_020103 = 9600;
+                                    requestBaudrate = 9600;
                                     break;
                                 case 57600:
-                                    Send0x9798_020103 = 19200;
+                                    requestBaudrate = 19200;
                                     break;
                             }
                             break;
@@ -1636,7 +1635,7 @@ namespace BMS_Upgrade
                             uiMethod.SetListBoxAdd(lstbxMsg, ErrMsg);
                             uiMethod.SetListBoxAdd(lstbxMsg, "");
                             Thread.Sleep(100);
-                            Send0x9798_020103 = Upgrade_default_Baudrate;
+                            requestBaudrate = Upgrade_default_Baudrate;
                             break;
                         }
                     }
@@ -1649,7 +1648,7 @@ namespace BMS_Upgrade
                         return;
                     }
                     // Kept for the next upgrade in this session (G overwrites it with 57600).
-                    Upgrade_default_Baudrate = Send0x9798_020103;
+                    Upgrade_default_Baudrate = requestBaudrate;
                     #endregion
                     #region 3. 发送长度命令并等待响应,响应正确，则跳出并进入下一循环
                     ErrMsg = IsEnglish ? "Successfully, the length command is being sent..." : "请求成功，正在发送长度命令……";
