@@ -191,15 +191,12 @@ namespace BMS_Upgrade
         /// <param name="entity"></param>
         public void EntityManualAnalysis(ReEntity_Port entity)
         {
-            byte[] reDatas = new byte[1024];
-            byte LENCHKSUM = 0xFF;
-
             // INFO lies between the 13-byte header and the 5 trailing bytes (checksum and EOI). It
             // is decoded two hex characters per byte. A frame whose checksum or length field does
             // not match what arrived, or whose INFO holds a pair that is not hex, is dropped: the
             // request stays Reqesting and ManualSend sends it again.
             string infostr = System.Text.Encoding.ASCII.GetString(entity.Datas, 13, entity.Datas.Length - 13 - 5);
-            reDatas = new byte[infostr.Length / 2];
+            byte[] reDatas = new byte[infostr.Length / 2];
 
             #region 判读校验
             if (ushort.Parse(System.Text.Encoding.ASCII.GetString(entity.Datas, entity.Datas.Length - 5, 4), System.Globalization.NumberStyles.HexNumber) != Convert.ToUInt16(System.Text.Encoding.ASCII.GetString(ChkSum(entity.Datas, 1, entity.Datas.Length - 6)), 16)
@@ -216,7 +213,7 @@ namespace BMS_Upgrade
                 }
             }
           
-            LENCHKSUM = byte.Parse(System.Text.Encoding.ASCII.GetString(entity.Datas, 7, 2), System.Globalization.NumberStyles.HexNumber);
+            byte rtn = byte.Parse(System.Text.Encoding.ASCII.GetString(entity.Datas, 7, 2), System.Globalization.NumberStyles.HexNumber);
 
             #endregion
 
