@@ -536,7 +536,6 @@ namespace BMS_Upgrade
 
                         byte[] data = new byte[num];
                         System.Array.Copy(allData, 0, data, 0, num);
-                        int receCount = data.Length;
 
                         #region 接收数据处理----协议电压电流/版本号
                         byte[] oldBytes = new byte[_surplusByte.Length];
@@ -648,7 +647,6 @@ namespace BMS_Upgrade
                         {
                             List<byte> recDataList = new List<byte>();
                             recDataList.AddRange(SurplusByte);
-                            SurplusByte = new byte[0];
                             RecBytesToListBox(recDataList);
                             FileCheckRtn = recDataList[2] + "";
                             SurplusByte = new byte[0];
@@ -1089,8 +1087,6 @@ namespace BMS_Upgrade
             }
         }
 
-        public delegate string GetControlTextDelegate(ComboBox cmbx);
-
         /// <summary>
         /// Reads Text through Invoke when called off the UI thread, and returns "" on any
         /// exception.
@@ -1102,7 +1098,6 @@ namespace BMS_Upgrade
                 if (cmbx.InvokeRequired)
                 {
                     string inputTxt = string.Empty;
-                    GetControlTextDelegate invoke = new GetControlTextDelegate(GetControlText);
                     cmbx.Invoke(new MethodInvoker(() =>
                     {
                         inputTxt = cmbx.Text;
@@ -1661,12 +1656,12 @@ namespace BMS_Upgrade
                         CMD = 0x62,
                         Length = 4,
                         Data = new byte[4]
-    {
-        (byte) ((uint) BinFileLeng >> 24),
-        (byte) ((uint) BinFileLeng >> 16),
-        (byte) ((uint) BinFileLeng >> 8),
-         (byte) BinFileLeng
-    }
+                        {
+                            (byte)(BinFileLeng >> 24),
+                            (byte)(BinFileLeng >> 16),
+                            (byte)(BinFileLeng >> 8),
+                            (byte)BinFileLeng
+                        }
                     };
                     byte[] buffer2 = entity2.SetBuff();
 
@@ -1760,12 +1755,11 @@ namespace BMS_Upgrade
                         // Each block is a 4-byte big-endian offset followed by up to 128 file
                         // bytes, so Length is at most 132. For example, a 300-byte file goes as
                         // blocks at offsets 0, 128 and 256, the last holding 44 bytes.
-                        List<byte> datas = new List<byte>() { (byte)((uint)sendNo >> 24), (byte)((uint)sendNo >> 16), (byte)((uint)sendNo >> 8), (byte)sendNo };
+                        List<byte> datas = new List<byte>() { (byte)(sendNo >> 24), (byte)(sendNo >> 16), (byte)(sendNo >> 8), (byte)sendNo };
                         int no = BinFileLeng - sendNo;
                         if (no >= 128)
                         {
-                            int m = 0;
-                            m = sendNo;
+                            int m = sendNo;
                             for (int i = 1; i <= 128; i++)
                             {
                                 datas.Add(BinFileData[m++]);
@@ -1774,8 +1768,7 @@ namespace BMS_Upgrade
                         }
                         else
                         {
-                            int k = 0;
-                            k = sendNo;
+                            int k = sendNo;
                             for (int i2m = 1; i2m <= no; i2m++)
                             {
                                 datas.Add(BinFileData[k++]);
