@@ -109,7 +109,7 @@ namespace BMS_Upgrade
         public void MonitorAnalysisTimerStart()
         {
             //启动monitor的解析线程
-            System.Threading.TimerCallback timerDelegate = new System.Threading.TimerCallback(MonitorAanalysisTimerCall);
+            System.Threading.TimerCallback timerDelegate = new System.Threading.TimerCallback(MonitorAnalysisTimerCall);
             _monitorAnalysis = new System.Threading.Timer(timerDelegate);
             // One-shot: a period of -1 disables repeats, and the callback re-arms itself in
             // finally, so parses never overlap.
@@ -119,7 +119,7 @@ namespace BMS_Upgrade
         /// monitor的分析回调
         /// </summary>
         /// <param name="obj"></param>
-        private void MonitorAanalysisTimerCall(object obj)
+        private void MonitorAnalysisTimerCall(object obj)
         {
             try
             {

@@ -200,17 +200,17 @@ namespace BMS_Upgrade
                 {
                     // The list is cleared and rebuilt, so ports that have disappeared drop out.
                     uiMethod.ComboxItemClear(cmbxPort);
-                    string[] strAryCoild = SerialPort.GetPortNames();//获取当前所有串口，并填充到串口选择列表框。
-                    foreach (string port in strAryCoild)
+                    string[] portNames = SerialPort.GetPortNames();//获取当前所有串口，并填充到串口选择列表框。
+                    foreach (string port in portNames)
                     {
                         if (!cmbxPort.Items.Contains(port))
                             uiMethod.ComboxItemAdd(cmbxPort, port);
                     }
                     // When nothing is selected, the last port reported is chosen. An existing
                     // selection is kept.
-                    if (strAryCoild.Length > 0 && cmbxPort.SelectedIndex < 0)
+                    if (portNames.Length > 0 && cmbxPort.SelectedIndex < 0)
                     {
-                        cmbxPort.SelectedIndex = strAryCoild.Length - 1;
+                        cmbxPort.SelectedIndex = portNames.Length - 1;
                     }
 
                     return cmbxPort.Items.Count;
@@ -1247,13 +1247,13 @@ namespace BMS_Upgrade
         /// </summary>
         private void Send140ff()
         {
-            List<byte> recDataList = new List<byte>();
+            List<byte> sendDataList = new List<byte>();
             for (int i = 1; i <= 28; i++)
             {
-                recDataList.AddRange(new List<byte> { 0xff, 0xff, 0xff, 0xff, 0xff });
+                sendDataList.AddRange(new List<byte> { 0xff, 0xff, 0xff, 0xff, 0xff });
             }
             SurplusByte = new byte[0];
-            serialPort1.Write(recDataList.ToArray(), 0, recDataList.Count);
+            serialPort1.Write(sendDataList.ToArray(), 0, sendDataList.Count);
 
             // Logged only in Chinese mode.
             if (!IsEnglish) uiMethod.SetListBoxAdd(lstbxMsg, "已发送特殊帧140个0xff");
@@ -1292,8 +1292,8 @@ namespace BMS_Upgrade
 
                         serialPort1.BaudRate = 9600;
                         Thread.Sleep(100);
-                        string qq = IsEnglish ? "Set baudRate " + serialPort1.BaudRate.ToString() : "设置波特率为" + serialPort1.BaudRate.ToString();
-                        uiMethod.SetListBoxAdd(lstbxMsg, qq);
+                        string baudMsg = IsEnglish ? "Set baudRate " + serialPort1.BaudRate.ToString() : "设置波特率为" + serialPort1.BaudRate.ToString();
+                        uiMethod.SetListBoxAdd(lstbxMsg, baudMsg);
 
 
 
@@ -2101,8 +2101,8 @@ namespace BMS_Upgrade
             }
             writer.WriteLine("");
             writer.Close();
-            string sbd = IsEnglish ? "Export success." : "导出成功";
-            uiMethod.MessageBox(this, sbd, null);
+            string successMsg = IsEnglish ? "Export success." : "导出成功";
+            uiMethod.MessageBox(this, successMsg, null);
         }
 
         #region 闪灯
@@ -2313,25 +2313,24 @@ namespace BMS_Upgrade
 
             // Two's complement of the sum in 16 bits, as hex. For example, sum 0x01A0 gives
             // "FE60".
-            string vvv = ((~(chksum % 65536) + 1) & 0xFFFF).ToString("X2");
-            byte[] bytess2 = System.Text.Encoding.ASCII.GetBytes(vvv);
-            return bytess2;
+            string hex = ((~(chksum % 65536) + 1) & 0xFFFF).ToString("X2");
+            return System.Text.Encoding.ASCII.GetBytes(hex);
         }
 
         private void BtnExportRecord_Click(object sender, EventArgs e)
         {
             // Writes tab-separated UTF-16 text under the chosen name; only visible columns are
             // included.
-            SaveFileDialog opk = new SaveFileDialog
+            SaveFileDialog saveFileDialog = new SaveFileDialog
             {
                 Title = @"保存Excel文件",
                 Filter = "Excel(*.xls)|*.xls|Excel(97-2003)(*.xlsx)|*.xlsx",
                 FilterIndex = 1,
 
             };
-            if (opk.ShowDialog() != DialogResult.OK) return;
+            if (saveFileDialog.ShowDialog() != DialogResult.OK) return;
 
-            string saveFilePath = opk.FileName;//获取文件路径
+            string saveFilePath = saveFileDialog.FileName;//获取文件路径
             // Deleted first because OpenOrCreate keeps an existing file's length, which would
             // leave old bytes after a shorter export.
             if (File.Exists(saveFilePath)) File.Delete(saveFilePath);
