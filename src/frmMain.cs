@@ -561,10 +561,9 @@ namespace BMS_Upgrade
                         byte LENCHKSUMCalc = (byte)((~(lenId % 16) + 1) & 0x0F);
                         // On a mismatch the bytes stay buffered and the next read appends to them.
                         if (LENCHKSUM != LENCHKSUMCalc) return;
-                        int lenCalc = andLen & 0x0FFF;
                         // Waits for every INFO character: a complete frame is 18 + INFO length
                         // bytes.
-                        if (_surplusByte.Length < 18 + lenCalc)
+                        if (_surplusByte.Length < 18 + lenStart)
                             return;
                         if (_surplusByte[0] != 0x7E || _surplusByte[_surplusByte.Length - 1] != 0x0D)
                             return;
